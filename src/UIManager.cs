@@ -556,6 +556,7 @@ public class UIManager : MonoBehaviour
         }
 
       
+       QuitPanel.SetActive(false);
        EventManager.Instance.OnGameResume.Invoke();
     }
 

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Assets.Scripts
+{
+    public class CatController : MonoBehaviour
+    {
+        public static bool IsMouseTrapped;
+    }
+}
