@@ -18,7 +18,6 @@ namespace UnityEngine.Purchasing
 
     public enum PurchaseFailureReason
     {
-        ProductUnavailable,
         PaymentDeclined,
     }
 
@@ -79,15 +78,9 @@ namespace UnityEngine.Purchasing
 
     public class ConfigurationBuilder
     {
-        internal List<string> products = new List<string>();
-
         public static ConfigurationBuilder Instance(StandardPurchasingModule module) => new ConfigurationBuilder();
 
-        public ConfigurationBuilder AddProduct(string id, ProductType type)
-        {
-            products.Add(id);
-            return this;
-        }
+        public ConfigurationBuilder AddProduct(string id, ProductType type) => this;
     }
 
     public static class UnityPurchasing
@@ -101,23 +94,18 @@ namespace UnityEngine.Purchasing
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            Store store = new Store { listener = listener, products = builder.products };
+            Store store = new Store { listener = listener };
             listener.OnInitialized(store, store);
         }
 
         class Store : IStoreController, IExtensionProvider, IAppleExtensions
         {
             public IStoreListener listener;
-            public List<string> products;
 
             public void InitiatePurchase(string productId)
             {
                 Product product = new Product { definition = new ProductDefinition { id = productId } };
-                if (!products.Contains(productId))
-                {
-                    listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable);
-                }
-                else if (!paid.Contains(productId))
+                if (!paid.Contains(productId))
                 {
                     listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
                 }
@@ -131,7 +119,7 @@ namespace UnityEngine.Purchasing
 
             public void RestoreTransactions(Action<bool> callback)
             {
-                foreach (string productId in products.FindAll(paid.Contains))
+                foreach (string productId in paid)
                 {
                     InitiatePurchase(productId);
                 }
