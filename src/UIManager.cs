@@ -340,7 +340,7 @@ public class UIManager : MonoBehaviour
 
     void Update() 
     {
-       if (Input.GetKey(KeyCode.Escape))
+       if (Input.GetKeyDown(KeyCode.Escape))
         {
             // On the main menu Escape offers to quit. During play it freezes time and offers to go
             // home.

@@ -199,7 +199,7 @@ namespace UnityEngine
         internal static KeyCode? heldKey;
         internal static bool tapped;
 
-        public static bool GetKey(KeyCode key) => heldKey == key;
+        public static bool GetKeyDown(KeyCode key) => heldKey == key;
 
         public static bool GetMouseButtonDown(int button) => tapped && button == 0;
     }
