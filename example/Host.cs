@@ -194,7 +194,7 @@ public static class Host
         Engine.Flush();
     }
 
-    static GameObject Find(string name) => Engine.objects.First(o => o.name == name);
+    public static GameObject Find(string name) => Engine.objects.First(o => o.name == name);
 
     /// <summary>
     /// Tells each of the two of the other, as the physics would.

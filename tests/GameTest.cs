@@ -50,7 +50,7 @@ public abstract class GameTest
         }
     }
 
-    protected static GameObject Find(string name) => Engine.objects.First(o => o.name == name);
+    protected static GameObject Find(string name) => Host.Find(name);
 
     protected static int Printed(string line) => Engine.Output.Count(l => l == line);
 
