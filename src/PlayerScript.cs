@@ -63,8 +63,7 @@ public class PlayerScript : MonoBehaviour
         });
 
 
-        UnityEngine.Events.UnityAction<bool> onGameOver=delegate(bool b) {           };
-        EventManager.Instance.OnGameOver.AddListener(onGameOver);
+        EventManager.Instance.OnGameOver.AddListener(delegate (bool b) { });
     }
 
     

@@ -12,10 +12,12 @@ public class Trali : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-         // Any game over stops the cutter and trolley sounds so they do not carry on.
-         UnityEngine.Events.UnityAction<bool> onGameOver=delegate(bool b) {  AudioManager.instance.stopSFx(AudioManager.instance.CutterSource);
-           AudioManager.instance.stopSFx(AudioManager.instance.TroliSource);     };
-        EventManager.Instance.OnGameOver.AddListener(onGameOver);
+        // Any game over stops the cutter and trolley sounds so they do not carry on.
+        EventManager.Instance.OnGameOver.AddListener(delegate (bool b)
+        {
+            AudioManager.instance.stopSFx(AudioManager.instance.CutterSource);
+            AudioManager.instance.stopSFx(AudioManager.instance.TroliSource);
+        });
     }
 
     void OnTriggerEnter2D(Collider2D col)
